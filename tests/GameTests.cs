@@ -88,6 +88,7 @@ public class GameTests
         Assert.Contains("ScoreText: 1\n", s[2]);
         Assert.Contains("GUI: Score: 1\n", s[2]);
         Assert.Contains("tail 3\n", s[2]);
+        Assert.Single(Regex.Matches(s[2], "food: "));
         Assert.Contains("food: (1, 10, 0)\n", s[2]);
     }
 
