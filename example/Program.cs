@@ -55,7 +55,10 @@ while (!Engine.quit && (line = Console.ReadLine()) != null)
 {
     var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
     if (words.Length == 0) continue;
-    if (!Run(words))
+    bool known;
+    try { known = Run(words); }
+    catch (FormatException) { known = false; }
+    if (!known)
     {
         Console.WriteLine("unknown command: " + line);
         continue;
@@ -69,12 +72,7 @@ while (!Engine.quit && (line = Console.ReadLine()) != null)
 bool Run(string[] words)
 {
     string Word(int i) => i < words.Length ? words[i] : "";
-    bool Number(int i, float otherwise, out float value)
-    {
-        value = otherwise;
-        return i >= words.Length || float.TryParse(words[i], NumberStyles.Float, CultureInfo.InvariantCulture, out value);
-    }
-    float n;
+    float Number(int i, string otherwise = "") => float.Parse(i < words.Length ? words[i] : otherwise, CultureInfo.InvariantCulture);
     switch (words[0])
     {
         case "click":
@@ -84,24 +82,23 @@ bool Run(string[] words)
             button.Invoke(owner, null);
             return true;
         case "key":
-            if (!Enum.TryParse(Word(1), out KeyCode key) || !Number(2, 1, out n)) return false;
+            if (!Enum.TryParse(Word(1), out KeyCode key)) return false;
+            int frames = (int)Number(2, "1");
             Input.held.Add(key);
-            Frames((int)n);
+            Frames(frames);
             return true;
         case "wait":
-            if (!Number(1, float.NaN, out n) || float.IsNaN(n)) return false;
-            Frames((int)Math.Round(n * 60));
+            Frames((int)Math.Round(Number(1) * 60));
             return true;
         case "drag":
-            if (!Number(1, float.NaN, out float dx) || !Number(2, float.NaN, out float dy) || float.IsNaN(dx + dy) || !Number(3, 1, out n)) return false;
+            float dx = Number(1), dy = Number(2), n = Number(3, "1");
             Input.held.Add(KeyCode.Mouse0);
             Input.axes["Mouse X"] = dx;
             Input.axes["Mouse Y"] = dy;
             Frames((int)n);
             return true;
         case "scroll":
-            if (!Number(1, float.NaN, out n) || float.IsNaN(n)) return false;
-            Input.axes["Mouse ScrollWheel"] = n;
+            Input.axes["Mouse ScrollWheel"] = Number(1);
             Frames(1);
             return true;
         case "signin":
