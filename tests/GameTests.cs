@@ -49,7 +49,7 @@ public class GameTests
         return (d[0], d[1], d[2]);
     }
 
-    static float Distance(float[] a, float x, float y, float z) => MathF.Sqrt(MathF.Pow(a[0] - x, 2) + MathF.Pow(a[1] - y, 2) + MathF.Pow(a[2] - z, 2));
+    static float Distance(float[] a, params float[] b) => MathF.Sqrt(a.Zip(b, (p, q) => (p - q) * (p - q)).Sum());
 
     [Fact]
     public void StartShowsTheMenuSignedOutWithMusic()
@@ -156,7 +156,7 @@ public class GameTests
         Assert.True(Distance(Vector(s[4], "camera"), 0, 2, -40) < 1);
         Assert.Contains("smartcam off", s[5]);
         Assert.Contains("walls: shown", s[5]);
-        Assert.True(Distance(Vector(s[6], "camera"), Vector(s[5], "camera")[0], Vector(s[5], "camera")[1], Vector(s[5], "camera")[2]) > 1);
+        Assert.True(Distance(Vector(s[6], "camera"), Vector(s[5], "camera")) > 1);
         Assert.Contains("smartcam on", s[7]);
         Assert.Contains("walls: hidden", s[7]);
     }
