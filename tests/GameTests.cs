@@ -90,6 +90,10 @@ public class GameTests
         Assert.Contains("tail 3\n", s[2]);
         Assert.Single(Regex.Matches(s[2], "food: "));
         Assert.Contains("food: (1, 10, 0)\n", s[2]);
+        // Food the head passes just after eating, before it may eat again, stays to be eaten later.
+        Assert.Contains("food: (-1, 10, 0)", Play("click playClassic; wait 1", 23842)[^1]);
+        // Crashing just after eating: the next game still eats.
+        Assert.Contains("ScoreText: 1\n", Play("click playClassic; " + ToObstacle + "; key Space; wait 0.8", 645020)[^1]);
     }
 
     [Fact]
@@ -115,6 +119,8 @@ public class GameTests
         Assert.DoesNotContain("GAME OVER", s[^1]);
         Assert.Contains("panels: gameUI\n", s[^1]);
         Assert.Equal((1, 0, 0), Way(s[^2], s[^1]));
+        // Space held as the snake crashes waits for the game over: the new snake has a new tail.
+        Assert.Contains("tail 2\n", Play(EatTwice + "; " + Loop.Replace("wait 0.1", "key Space 12"), 52937)[^1]);
 
         var next = Play("click playClassic; " + ToObstacle, 1, config)[^1];
         Assert.Contains("YouScored: YOU SCORED 0", next);
@@ -130,19 +136,21 @@ public class GameTests
         Assert.Contains("timeLeft: Time Remaining 0", s[3]);
         Assert.DoesNotContain("GAME OVER", s[3]);
         Assert.Contains("GAME OVER", s[4]);
+        Assert.Contains("timeLeft: Time Remaining 118", Play("click playTimeChallenge; wait 1; click pauseGame; wait 5")[^1]);
     }
 
     [Fact]
     public void PauseResumeReturnToMenuAndQuit()
     {
-        var s = Play("click playClassic; click pauseGame; wait 1; click resumeGame; wait 0.2; click returnToMenu; click quitGame; click playClassic");
+        var s = Play("click playClassic; click pauseGame; wait 1; click resumeGame; wait 0.2; click returnToMenu; key Space; wait 0.5; click quitGame; click playClassic");
         Assert.Contains("panels: gameUI pauseMenu adsMenu\n", s[2]);
         Assert.Equal(Vector(s[2], "head"), Vector(s[3], "head"));
         Assert.Contains("panels: gameUI\n", s[4]);
         Assert.Equal((1, 0, 0), Way(s[4], s[5]));
         Assert.Contains("panels: mainMenu adsMenu\n", s[6]);
         Assert.DoesNotContain("food:", s[6]);
-        Assert.Equal(8, s.Length);
+        Assert.Equal(Vector(s[7], "head"), Vector(s[8], "head"));
+        Assert.Equal(10, s.Length);
         Assert.Equal(2, Play("key Escape; click playClassic").Length);
     }
 

@@ -315,7 +315,7 @@ public class Snake : MonoBehaviour {
         if (Input.GetKey("escape"))
             Application.Quit();
 
-        if(gameMode == 1 && !gameOver)
+        if(gameMode == 1 && !gameOver && !pauseMenu.activeSelf)
         {
             timeRemaining -= Time.deltaTime;
             if (timeRemaining < 0)
@@ -336,7 +336,7 @@ public class Snake : MonoBehaviour {
 
         if (gameOver == true)
         {
-            if(Input.GetKey(KeyCode.Space) || gameStart == true)
+            if((Input.GetKey(KeyCode.Space) && gameActive == false && onMenu == false) || gameStart == true)
             {
 
                 GameObject.Find("snakeHead").transform.localScale = new Vector3(1, 1, 1);
@@ -345,7 +345,7 @@ public class Snake : MonoBehaviour {
                 canTurn = true;
                 playerScore = 0;
                 canRotate = true;
-                canRotate = true;
+                canCollide = true;
                 gameOver = false;
                 GameOverText.text = string.Empty;
                 YouScored.text = string.Empty;
@@ -1169,6 +1169,7 @@ public class Snake : MonoBehaviour {
                 playerScore++;
                 ate = true;
                 SpawnFood.numSpawned--;
+                Destroy(other.gameObject);
             }
 
             canCollide = false;
@@ -1183,7 +1184,6 @@ public class Snake : MonoBehaviour {
             }
 
             Invoke("Coll", 0.2f);
-            Destroy(other.gameObject);
         }
 
         if(other.name.StartsWith("tailPrefab") && canCollide)
