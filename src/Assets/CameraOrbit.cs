@@ -55,9 +55,7 @@ public class CameraOrbit : MonoBehaviour
 				rotationYAxis += velocityX;
 				rotationXAxis -= velocityY;
 				rotationXAxis = ClampAngle(rotationXAxis, yMinLimit, yMaxLimit);
-				Quaternion fromRotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, 0);
-				Quaternion toRotation = Quaternion.Euler(rotationXAxis, rotationYAxis, 0);
-				Quaternion rotation = toRotation;
+				Quaternion rotation = Quaternion.Euler(rotationXAxis, rotationYAxis, 0);
 				
 				distance = Mathf.Clamp(distance - Input.GetAxis("Mouse ScrollWheel")*5, distanceMin, distanceMax);
 				
@@ -88,9 +86,7 @@ public class CameraOrbit : MonoBehaviour
 
 			rotationXAxis = ClampAngle(rotationXAxis, yMinLimit, yMaxLimit);
 
-			Quaternion fromRotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, 0);
-			Quaternion toRotation = Quaternion.Euler(rotationXAxis, rotationYAxis, 0);
-			Quaternion rotation = toRotation;
+			Quaternion rotation = Quaternion.Euler(rotationXAxis, rotationYAxis, 0);
 
 			distance = Mathf.Clamp(distance - Input.GetAxis("Mouse ScrollWheel")*5, distanceMin, distanceMax);
 			
