@@ -12,8 +12,6 @@ public class GJ : MonoBehaviour {
 
 		currPlayer = PlayerPrefs.GetString("lastUser");
 
-		bool usersessioncheck1 = (GameJolt.API.Core.MonoSingleton<GameJolt.API.Manager>.Instance.CurrentUser != null);
-
 		AutoLogin();
 
 		sentScore = false;
@@ -22,12 +20,12 @@ public class GJ : MonoBehaviour {
 	}
 
 	public static void AutoLogin(){
-		var user1 = new User(PlayerPrefs.GetString("lastUser").Trim().ToLower(), PlayerPrefs.GetString("lastToken").Trim());
+		var user = new User(PlayerPrefs.GetString("lastUser").Trim().ToLower(), PlayerPrefs.GetString("lastToken").Trim());
 		
 		
 		if (PlayerPrefs.GetString("lastUser") != string.Empty && PlayerPrefs.GetString("lastToken") != string.Empty)
 		{
-			user1.SignIn((success) => {
+			user.SignIn((success) => {
 
 				if (success)
 				{
@@ -43,8 +41,7 @@ public class GJ : MonoBehaviour {
 	void Update () {
 
 
-		int playerScore;
-		playerScore = Snake.playerScore;
+		int playerScore = Snake.playerScore;
 		string text = playerScore.ToString() + " Points";
 		string extraData = "";
 
