@@ -160,7 +160,7 @@ public class Snake : MonoBehaviour {
     {
         var prevpos = this.transform.position;
         this.transform.Translate(dir);
-        GameObject g = (GameObject)Instantiate(tailPrefab2, prevpos, Quaternion.identity);
+        GameObject g = Instantiate(tailPrefab2, prevpos, Quaternion.identity);
         tail.Insert(0, g.transform);
     }
 
@@ -173,7 +173,7 @@ public class Snake : MonoBehaviour {
     {
         var prevpos = this.transform.position;
         this.transform.Translate(dir);
-        GameObject g = (GameObject)Instantiate(tailPrefab, prevpos, Quaternion.identity);
+        GameObject g = Instantiate(tailPrefab, prevpos, Quaternion.identity);
         tail.Insert(0, g.transform);
     }
 
@@ -185,7 +185,7 @@ public class Snake : MonoBehaviour {
 
         if (ate)
         {
-            GameObject g = (GameObject)Instantiate(tailPrefab, prevpos, Quaternion.identity);
+            GameObject g = Instantiate(tailPrefab, prevpos, Quaternion.identity);
             tail.Insert(0, g.transform);
 
             ate = false;
@@ -269,8 +269,8 @@ public class Snake : MonoBehaviour {
             wall6.transform.localScale = new Vector3(19.99f, 19.99f, 0.01f);
         }
 
-        Color blue;
-        ColorUtility.TryParseHtmlString("#1DD32D96", out blue);
+        Color green;
+        ColorUtility.TryParseHtmlString("#1DD32D96", out green);
         Color red;
         ColorUtility.TryParseHtmlString("#F1151596", out red);
 
@@ -285,7 +285,7 @@ public class Snake : MonoBehaviour {
             else
             {
                 loginName.text = "NOT SIGNED IN";
-                signInButton.image.color = blue;
+                signInButton.image.color = green;
                 signInText.text = "SIGN IN";
             }
         }
@@ -298,12 +298,12 @@ public class Snake : MonoBehaviour {
         if (!adsOn)
         {
             AdsOn.image.color = red;
-            AdsOff.image.color = blue;
+            AdsOff.image.color = green;
         }
 
         else
         {
-            AdsOn.image.color = blue;
+            AdsOn.image.color = green;
             AdsOff.image.color = red;
         }
 
@@ -379,7 +379,7 @@ public class Snake : MonoBehaviour {
 
         if (gameAwake == true)
         {
-            ScoreText.text = (playerScore) + string.Empty;
+            ScoreText.text = playerScore.ToString();
         }
 
         if(gameOver == true)
@@ -412,18 +412,18 @@ public class Snake : MonoBehaviour {
             }
             ScoreText.text = string.Empty;
             GameOverText.text = "GAME OVER";
-            YouScored.text = "YOU SCORED\n" + playerScore.ToString() + string.Empty;
+            YouScored.text = "YOU SCORED\n" + playerScore;
 
 
             if(gameMode == 0)
             {
-                HighScore.text = "HIGHSCORE\n" + highScoreClassic.ToString() + string.Empty;
+                HighScore.text = "HIGHSCORE\n" + highScoreClassic;
                 timeLeft.text = " ";
             }
 
             else if (gameMode == 1)
             {
-                HighScore.text = "HIGHSCORE\n" + highScoreTimeChallenge.ToString() + string.Empty;
+                HighScore.text = "HIGHSCORE\n" + highScoreTimeChallenge;
             }
             
 
@@ -1148,10 +1148,10 @@ public class Snake : MonoBehaviour {
         gameStart = false;
         SpawnFood.numSpawned = 0;
 
-        GameObject[] test = GameObject.FindGameObjectsWithTag("foodPrefab");
-        foreach(GameObject foo in test as GameObject[])
+        GameObject[] foods = GameObject.FindGameObjectsWithTag("foodPrefab");
+        foreach(GameObject food in foods)
         {
-            Destroy(foo.gameObject);
+            Destroy(food);
         }
     }
 

@@ -100,15 +100,15 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) => o is Component c ? (bool)c.gameObject : o != null && !o.destroyed;
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            var from = (GameObject)original;
+            var from = original as GameObject;
             var copy = new GameObject(from.name + "(Clone)") { tag = from.tag };
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             copy.transform.localScale = from.transform.localScale;
             foreach (var c in from.components) copy.Attach(c.Copy());
-            return copy;
+            return copy as T;
         }
 
         public static void Destroy(Object obj) => Engine.doomed.Add((GameObject)obj);
@@ -121,7 +121,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public Transform transform { get; }
         public bool activeSelf { get; private set; } = true;
-        public GameObject gameObject => this;
 
         // A prefab is made outside the scene: its scripts don't run and nothing finds it; Instantiate puts a copy in.
         public GameObject(string name = "New Game Object", bool prefab = false)
